@@ -123,10 +123,9 @@ namespace CRUDXmlDbWPF
                 String Nome = txtNomeAtualiza.Text;
                 String Curso = txtCursoAtualiza.Text;
                 String Email = txtEmailAtualiza.Text;
-                // SelectedValue is null when the stored year is not in listaAnos, so ToString
-                // throws here; the empty-string fallback below cannot be reached through this
-                // path.
-                String Matricula = cmbMatriculaAtualiza.SelectedValue.ToString();
+                // SelectedValue is null when the stored year is not in listaAnos; that gives an
+                // empty string, and the fallback below sets 2009.
+                String Matricula = Convert.ToString(cmbMatriculaAtualiza.SelectedValue);
                 Boolean isUpdate = true;
 
                 // tratamento para caso algum campo seja deixado em branco
