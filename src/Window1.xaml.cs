@@ -150,6 +150,13 @@ namespace CRUDXmlDbWPF
         {
             if (isUpdate == false)
             {
+                // cria a pasta e o arquivo xml vazio caso ainda não existam
+                if (!File.Exists(caminhoArquivoXML))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(caminhoArquivoXML));
+                    File.WriteAllText(caminhoArquivoXML, "<Alunos />");
+                }
+
                 // abre o arquivo xml
                 FileStream fin = new FileStream(caminhoArquivoXML, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 XmlDocument xDoc = new XmlDocument();
@@ -191,7 +198,8 @@ namespace CRUDXmlDbWPF
                 XDocument doc = XDocument.Load(caminhoArquivoXML);
 
                 foreach (XElement aluno in doc.Descendants("Aluno"))
-                    if (aluno.Element("Nome").Value == alunosDel.Nome)
+                    if (aluno.Element("Nome").Value == alunosDel.Nome && aluno.Element("Curso").Value == alunosDel.Curso
+                        && aluno.Element("Email").Value == alunosDel.Email && aluno.Element("Matricula").Value == alunosDel.Matricula)
                     {
                         aluno.Element("Nome").SetValue(alunos.Nome);
                         aluno.Element("Curso").SetValue(alunos.Curso);
@@ -216,7 +224,8 @@ namespace CRUDXmlDbWPF
                     XDocument doc = XDocument.Load(caminhoArquivoXML);
 
                     foreach (XElement ent in doc.Descendants("Aluno"))
-                        if (ent.Element("Nome").Value == alunosDel.Nome)
+                        if (ent.Element("Nome").Value == alunosDel.Nome && ent.Element("Curso").Value == alunosDel.Curso
+                            && ent.Element("Email").Value == alunosDel.Email && ent.Element("Matricula").Value == alunosDel.Matricula)
                         {
                             ent.Element("Nome").Parent.Remove();
                             doc.Save(caminhoArquivoXML);
@@ -261,10 +270,9 @@ namespace CRUDXmlDbWPF
                 txtEmailAtualiza.Text = alunos.Email;
                 cmbMatriculaAtualiza.SelectedValue = alunos.Matricula; 
             }
-            // This runs even when the selection became empty, so callers disable the buttons after
-            // clearing the selection.
-            btnAtualizar.IsEnabled = true;
-            btnDeletar.IsEnabled = true;
+            // Os botões só ficam habilitados enquanto há um aluno selecionado
+            btnAtualizar.IsEnabled = lbAlunos.SelectedItem is Alunos;
+            btnDeletar.IsEnabled = lbAlunos.SelectedItem is Alunos;
         }
     }
 }
